@@ -38,8 +38,7 @@ public class FlamethrowerScript : MonoBehaviour
     {
         if (act)
         {
-            // Removing an entry in this loop moves the next zombie into index i, and the loop then
-            // skips it for this frame.
+            // Removing an entry moves the next zombie into index i, so the loop steps back to it.
             for (int i = 0; i < enteredZombies.Count; i++)
             {
                 if (enteredZombies[i] != null)
@@ -55,6 +54,7 @@ public class FlamethrowerScript : MonoBehaviour
 
                         enteredZombies[i].GetComponent<ZombieController>().Death();
                         enteredZombies.Remove(enteredZombies[i]);
+                        i--;
                     }
                 }
             }

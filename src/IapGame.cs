@@ -79,7 +79,7 @@ public class IapGame : MonoBehaviour
     {
         // timeCount starts at 0 and rises by one per frame only while below Time.time, so money
         // refreshes once per frame until it catches up with the seconds elapsed.
-        if (Time.time < timeCount)
+        if (Time.time > timeCount)
         {
             UpdateMoney();
             timeCount++;

@@ -29,8 +29,8 @@ public class SimpleRewardedAd : MonoBehaviour
     }
 
  /// <summary>
- /// Finished reads Money from PlayerPrefs, not through Encrypt like the other scripts. Skipped and
- /// Failed are only logged.
+ /// Finished adds 100 to Money through Encrypt, like the other scripts. Skipped and Failed are only
+ /// logged.
  /// </summary>
  private void HandleShowResult(ShowResult result)
     {
@@ -38,8 +38,9 @@ public class SimpleRewardedAd : MonoBehaviour
         {
         case ShowResult.Finished:                                                            //if ad is watched completely
             Debug.Log("The ad was successfully shown.");                      
-            int money = PlayerPrefs.GetInt("Money");                                             //get and change value of user's money
+            int money = Encrypt.GetInt("Money");                                             //get and change value of user's money
             money += 100;
+            Encrypt.SetInt("Money", money);
                 break;
         case ShowResult.Skipped:
             Debug.Log("The ad was skipped before reaching the end.");

@@ -81,9 +81,9 @@ public class ZombieController : MonoBehaviour
         {
             transform.LookAt(target);
             Vector3 rotation = transform.eulerAngles;
-            startRot.x = 0;
+            rotation.x = 0;
             rotation.y += offsetRot;
-            startRot.z = 0;
+            rotation.z = 0;
             transform.eulerAngles = rotation;
         }
     }

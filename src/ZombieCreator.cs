@@ -215,10 +215,11 @@ public class ZombieCreator : MonoBehaviour
             for (int i = 0; i < aliveZombies.Count; i++)
             {
                 var cpu = aliveZombies[i];
-                // Removing an entry here skips the next zombie until the next 0.25 s pass.
+                // Removing an entry moves the next zombie into index i, so the loop steps back to it.
                 if (cpu == null || cpu.GetComponent<Animator>().GetInteger("Death") == 1)
                 {
                     aliveZombies.Remove(cpu);
+                    i--;
                 }
                 else
                 {
@@ -272,6 +273,7 @@ public class ZombieCreator : MonoBehaviour
             if (cpu.GetComponent<Animator>().GetInteger("Death") == 1)
             {
                 aliveZombies.Remove(cpu);
+                i--;
             }
             else
             {
