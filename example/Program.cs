@@ -56,11 +56,11 @@ public static class Program
     // A button press or a click on an object shown on screen.
     static void Press(string name, string[] call)
     {
-        object argument = call.Length < 2 ? null : int.TryParse(call[1], out int number) ? number : bool.TryParse(call[1], out bool flag) ? flag : call[1];
+        object argument = call.Length < 2 ? null : int.TryParse(call[1], out int number) ? number : call[1];
         // A button can show or hide any object, and a slider can be dragged, as the scene wires them.
         GameObject target = call[0] == "SetActive" ? PlayerLoop.Objects.FirstOrDefault(o => o.name == name) : GameObject.Find(name);
         if (target == null) Console.WriteLine("Nothing named " + name + " is on show");
-        else if (call[0] == "SetActive" && argument is bool show) target.SetActive(show);
+        else if (call[0] == "SetActive" && bool.TryParse(argument as string, out bool show)) target.SetActive(show);
         else if (call[0] == "value" && argument is int value && target.GetComponent<Slider>() is Slider slider) slider.value = value;
         else target.SendMessage(call[0], argument);
     }

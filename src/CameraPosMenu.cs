@@ -7,6 +7,6 @@ public class CameraPosMenu : MonoBehaviour
 {
     void Update()
     {
-        transform.Translate(-Input.GetAxis("Mouse X"), 0, 0);
+        transform.Translate(Input.GetAxis("Mouse X"), 0, 0);
     }
 }

@@ -196,16 +196,12 @@ public class FPS : MonoBehaviour
     }
 
     /// <summary>
-    /// Pauses the game or resumes it; resuming from the ammo shop closes the shop.
+    /// Pauses the game or resumes it: called on opening a panel and again by its close button.
     /// </summary>
     public void PauseVoid(string panel)
     {
         ZombieCreator creator = GameObject.Find("Spawners").GetComponent<ZombieCreator>();
         creator.paused = !creator.paused;
         Time.timeScale = creator.paused ? 0 : 1;
-        if (panel == "ammo")
-        {
-            GameObject.Find("Canvas").GetComponent<IapGame>().ammoBuyerPanel.SetActive(creator.paused);
-        }
     }
 }

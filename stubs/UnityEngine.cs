@@ -31,7 +31,7 @@ namespace UnityEngine
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             var copies = new Dictionary<Object, Object>();
-            GameObject copy = PlayerLoop.Copy(((GameObject)(Object)original).transform, null, copies).gameObject;
+            GameObject copy = PlayerLoop.Copy((original as GameObject).transform, null, copies).gameObject;
             foreach (var pair in copies)
                 if (pair.Key is Component from && from is not Transform)
                 {
@@ -43,7 +43,7 @@ namespace UnityEngine
             copy.transform.position = position;
             copy.transform.rotation = rotation;
             copy.SetActive(true);
-            return (T)(Object)copy;
+            return copy as T;
         }
     }
 

@@ -104,7 +104,7 @@ public class MenuTests
         Play.Start();
         Play.Find<MenuController>("Canvas").MenuLocations.SetActive(true);
         Transform camera = GameObject.Find("Main Camera").transform;
-        Input.axes["Mouse X"] = -2;
+        Input.axes["Mouse X"] = 2;
         Play.Frames(1);
         Assert.Equal(2, camera.position.x, 3);
         Assert.Equal("Open", Play.Find<MeshRenderer>("Level1").material.name);

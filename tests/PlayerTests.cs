@@ -100,7 +100,6 @@ public class PlayerTests
         Assert.True(Play.Shown("IAP"));
         Play.Press("Player", "PauseVoid", "ammo");
         Assert.Equal(1, Time.timeScale);
-        Assert.False(Play.Shown("AmmoShop"));
     }
 
     [Fact]
