@@ -14,6 +14,8 @@ public static class Scenes
     // Weapon numbers: 3 is the bazooka, 5 the flamethrower, 9 and 12 hand weapons, the rest guns.
     static readonly int[] Costs = { 0, 100, 300, 3000, 1500, 4000, 2000, 2500, 5000, 0, 800, 1200, 400 };
 
+    static bool Hand(int weapon) => weapon == 9 || weapon == 12;
+
     public static void Register()
     {
         SceneManager.Register("Menu", Menu);
@@ -51,7 +53,7 @@ public static class Scenes
             BUYScript buy = Make("BUY", menu.ChooseWeapon, false).AddComponent<BUYScript>();
             buy.numberOfWeapon = i;
             buy.cost = Costs[i];
-            buy.hand = i == 9 || i == 12;
+            buy.hand = Hand(i);
             buy.IAP = shop.IAP;
             buy.textBuy = buy.gameObject.AddComponent<Text>();
             menu.BuyButtons[i] = buy.gameObject;
@@ -119,9 +121,8 @@ public static class Scenes
             weapon.cameraShaker = shaker;
             weapon.shake = new Vector3(1, 1, 1);
             weapon.damage = 25;
-            bool hand = i == 9 || i == 12;
-            weapon.hitDistance = hand ? 2 : 100;
-            fps.AllBullets[i] = hand ? 999 : 30;
+            weapon.hitDistance = Hand(i) ? 2 : 100;
+            fps.AllBullets[i] = Hand(i) ? 999 : 30;
             fps.Weapons[i] = weapon.gameObject;
         }
         // The bazooka's x axis points ahead; its damage is the blast's radius.
