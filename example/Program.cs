@@ -13,10 +13,11 @@ using UnityEngine.UI;
 public static class Program
 {
     const string Usage = "Commands: Object name: Method [argument] | Object name: SetActive true|false | Slider name: value N | wait N | key NAME | drag X Y | offline | online";
+    static readonly string[] Views = { "Main Camera", "Player_Rot" };
     static int scene;
+    static bool silent;
     static Dictionary<GameObject, bool> shown = new Dictionary<GameObject, bool>();
-    static readonly Dictionary<Text, string> texts = new Dictionary<Text, string>();
-    static readonly Dictionary<string, string> views = new Dictionary<string, string>();
+    static readonly Dictionary<(GameObject, string), string> lines = new Dictionary<(GameObject, string), string>();
 
     public static void Main()
     {
@@ -65,8 +66,9 @@ public static class Program
         else target.SendMessage(call[0], argument);
     }
 
-    // Each object shown (+) or hidden (-), each text on show whose words changed, and where the
-    // cameras look from.
+    // Each object shown (+) or hidden (-), with where a top-level one stands; then, for each
+    // object on show, what changed: where it stands, its words, its sprite, colour or material,
+    // and whether the sound is on.
     static void Show()
     {
         bool fresh = SceneManager.GetActiveScene().handle != scene;
@@ -74,8 +76,7 @@ public static class Program
         {
             scene = SceneManager.GetActiveScene().handle;
             shown.Clear();
-            texts.Clear();
-            views.Clear();
+            lines.Clear();
             Console.WriteLine("[" + SceneManager.GetActiveScene().name + "]");
         }
         var now = new Dictionary<GameObject, bool>();
@@ -83,26 +84,44 @@ public static class Program
         {
             now[o] = o.activeSelf;
             Transform up = o.transform.parent;
-            bool changed = shown.TryGetValue(o, out bool was) ? was != o.activeSelf : o.activeSelf && (up == null || shown.ContainsKey(up.gameObject));
-            if (!fresh && changed) Console.WriteLine((o.activeSelf ? "+" : "-") + o.name);
+            bool changed = fresh ? o.activeInHierarchy : shown.TryGetValue(o, out bool was) ? was != o.activeSelf : o.activeSelf && (up == null || shown.ContainsKey(up.gameObject));
+            if (!changed) continue;
+            Console.WriteLine((o.activeSelf ? "+" : "-") + (Place(o) ?? o.name));
+            lines[(o, "at")] = o.activeInHierarchy ? Place(o) : null;
         }
         foreach (GameObject o in shown.Keys)
-            if (!now.ContainsKey(o) && o.transform.parent is null) Console.WriteLine("-" + o.name);
+            if (!now.ContainsKey(o) && o.transform.parent is null) Console.WriteLine("-" + Place(o));
         shown = now;
         foreach (GameObject o in PlayerLoop.Objects)
         {
+            Line(o, "at", Place(o));
             Text text = o.GetComponent<Text>();
-            if (text == null) continue;
-            string words = o.activeInHierarchy ? text.text : null;
-            if (words != null && (!texts.TryGetValue(text, out string old) || old != words)) Console.WriteLine(o.name + ": " + words);
-            texts[text] = words;
+            if (text != null) Line(o, "text", o.name + ": " + text.text);
+            Image image = o.GetComponent<Image>();
+            Renderer renderer = o.GetComponent<Renderer>();
+            Material material = renderer == null ? null : renderer.material;
+            if (image != null && image.sprite != null) Line(o, "shows", o.name + " shows " + image.sprite.name);
+            if (material != null) Line(o, "shows", o.name + " shows " + material.name);
+            // An untinted image is white.
+            Color c = image == null ? new Color(1, 1, 1) : image.color;
+            Line(o, "colour", c.r == 1 && c.g == 1 && c.b == 1 ? null : o.name + " colour " + new Vector3(c.r, c.g, c.b));
         }
-        foreach (string view in new[] { "Main Camera", "Player_Rot" })
-        {
-            GameObject camera = GameObject.Find(view);
-            string pose = camera == null ? null : camera.transform.position + " turned " + camera.transform.eulerAngles;
-            if (pose != null && (!views.TryGetValue(view, out string old) || old != pose)) Console.WriteLine(view + " at " + pose);
-            views[view] = pose;
-        }
+        if (AudioListener.pause != silent) Console.WriteLine((silent = AudioListener.pause) ? "sound off" : "sound on");
+    }
+
+    // Where a top-level object stands, and where a camera looks from; null for any other object.
+    static string Place(GameObject o)
+    {
+        bool view = Views.Contains(o.name);
+        if (o.transform.parent is not null && !view) return null;
+        return o.name + " at " + o.transform.position + (view ? " turned " + o.transform.eulerAngles : "");
+    }
+
+    // Prints a line about an object on show when it differs from the last one printed about it.
+    static void Line(GameObject o, string about, string line)
+    {
+        line = o.activeInHierarchy ? line : null;
+        if (line != null && (!lines.TryGetValue((o, about), out string old) || old != line)) Console.WriteLine(line);
+        lines[(o, about)] = line;
     }
 }

@@ -194,11 +194,14 @@ public static class Scenes
         creator.distanceClose = 20;
         creator.distanceTooClose = 3;
         creator.ZombiesLeft = Label("ZombiesLeft", canvas);
-        creator.spawners = new[] { Spot(player, 0, 9), Spot(player, -3, 6), Spot(player, 1, 2) };
-        Box(Make("Obstacle", null, true, 0, 0, 8.2f), new Vector3(0, 0.85f, 0), new Vector3(2, 0.7f, 0.2f));
+        // Zombies don't walk here, so a numbered level runs fast until its wave comes near; the
+        // arena sends no wave, and one of its spawn points is near.
+        creator.spawners = new[] { Spot(player, 0, 14), Spot(player, -7, 12), Spot(player, 7, 12) };
+        if (SceneManager.GetActiveScene().name == "Arena") creator.spawners = creator.spawners.Append(Spot(player, 1, 2)).ToArray();
+        Box(Make("Obstacle", null, true, 0, 0, 13.2f), new Vector3(0, 0.85f, 0), new Vector3(2, 0.7f, 0.2f));
         Wave wave = Make("Wave").AddComponent<Wave>();
         wave.percents = 50;
-        wave.SpawnerObjects = new[] { Spot(player, -2, 7), Spot(player, 2, 7) };
+        wave.SpawnerObjects = new[] { Spot(player, -2, 12), Spot(player, 2, 2) };
     }
 
     static GameObject Rocket()

@@ -4,6 +4,8 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
+using System.Text.Json;
 
 namespace UnityEngine
 {
@@ -93,18 +95,49 @@ namespace UnityEngine
         public static float GetAxis(string axisName) => axes.GetValueOrDefault(axisName);
     }
 
-    // Kept in memory.
+    // Kept on the device: one plain text file in the current directory, read at the program's start
+    // and written whenever a key is set or deleted. Each value keeps its type, int or string.
     public static class PlayerPrefs
     {
-        static readonly Dictionary<string, object> prefs = new Dictionary<string, object>();
+        const string FileName = "PlayerPrefs.json";
+        static readonly Dictionary<string, object> prefs = Load();
 
         public static bool HasKey(string key) => prefs.ContainsKey(key);
         public static int GetInt(string key) => prefs.GetValueOrDefault(key) is int i ? i : 0;
-        public static void SetInt(string key, int value) => prefs[key] = value;
         public static string GetString(string key) => prefs.GetValueOrDefault(key) as string ?? "";
-        public static void SetString(string key, string value) => prefs[key] = value;
-        public static void DeleteKey(string key) => prefs.Remove(key);
-        public static void DeleteAll() => prefs.Clear();
+
+        public static void SetInt(string key, int value)
+        {
+            prefs[key] = value;
+            Save();
+        }
+
+        public static void SetString(string key, string value)
+        {
+            prefs[key] = value;
+            Save();
+        }
+
+        public static void DeleteKey(string key)
+        {
+            prefs.Remove(key);
+            Save();
+        }
+
+        public static void DeleteAll()
+        {
+            prefs.Clear();
+            Save();
+        }
+
+        static Dictionary<string, object> Load()
+        {
+            if (!System.IO.File.Exists(FileName)) return new Dictionary<string, object>();
+            return JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(System.IO.File.ReadAllText(FileName))
+                .ToDictionary(p => p.Key, p => p.Value.ValueKind == JsonValueKind.Number ? p.Value.GetInt32() : (object)p.Value.GetString());
+        }
+
+        static void Save() => System.IO.File.WriteAllText(FileName, JsonSerializer.Serialize(prefs));
     }
 
     public static class Application

@@ -6,27 +6,26 @@ using Xunit;
 public class LevelTests
 {
     [Fact]
-    public void LevelRunsFastUntilAZombieIsNearThenCountsKillsAndSendsAWave()
+    public void LevelRunsFastUntilItsWaveComesNearThenCountsKills()
     {
         Play.Start("2");
         Assert.Equal(20, Time.timeScale);
-        Assert.True(Play.Shown("LoadScreen"));
-        ZombieCreator creator = Play.SpawnAt(0);
+        ZombieCreator creator = Play.Find<ZombieCreator>("Spawners");
         Assert.Equal(11, creator.totalZombies);
         Assert.Equal(3.34f, creator.delay, 3);
         Play.Frames(1);
-        Assert.Equal(1, Time.timeScale);
-        Assert.False(Play.Shown("LoadScreen"));
-        Play.Zombie(0).Death();
-        Play.Frames(20);
-        Assert.Equal("1/11", Play.Find<Text>("ZombiesLeft").text);
+        Assert.Equal(20, Time.timeScale);
+        Assert.True(Play.Shown("LoadScreen"));
 
-        Play.Until(() => creator.amountOfZombies == 6);
-        Play.Until(() => creator.amountOfZombies > 6);
+        Play.Until(() => Time.timeScale == 1);
+        Assert.False(Play.Shown("LoadScreen"));
         Assert.Equal(8, creator.amountOfZombies);
         int count = creator.aliveZombies.Count;
         Assert.Equal(-2, creator.aliveZombies[count - 2].position.x, 3);
         Assert.Equal(2, creator.aliveZombies[count - 1].position.x, 3);
+        Play.Zombie(0).Death();
+        Play.Frames(20);
+        Assert.Equal("1/11", Play.Find<Text>("ZombiesLeft").text);
     }
 
     [Fact]

@@ -10,7 +10,7 @@ public class PlayerTests
     public void SlotsInHandChangeAndAGunKillsAndPays()
     {
         Play.Start("1");
-        Play.SpawnAt(0);
+        Play.Spawn(0, 9);
         Play.Frames(1);
         FPS player = Play.Find<FPS>("Player");
         Play.Press("Player", "ChangeWeaponVoid", 2);
@@ -32,7 +32,7 @@ public class PlayerTests
     public void TheBazookasRocketBlowsUpAtTheZombieAndGoes()
     {
         Play.Start("1", 3);
-        Play.SpawnAt(0);
+        Play.Spawn(0, 9);
         Play.Frames(1);
         ZombieController zombie = Play.Zombie(0);
         Play.Press("Player", "FireVoid");
@@ -48,7 +48,7 @@ public class PlayerTests
     public void TheFlameBurnsEveryZombieInItWhileFiredAndStopsAfter()
     {
         Play.Start("1", 5);
-        Play.SpawnAt(2);
+        Play.Spawn(1, 2);
         Play.Frames(1);
         Play.Press("Untouchable", "UntouchableOn");
         ZombieController first = Play.Zombie(0), second = Play.Spawn(-0.5f, 3);
@@ -181,6 +181,7 @@ public class PlayerTests
     public void SettingsSwitchMusicAndSetTheViewsSensitivity()
     {
         Play.Start("1");
+        Play.Spawn(0, 9);
         Play.Frames(1);
         Play.Press("Canvas", "MusicOnOff");
         Assert.True(AudioListener.pause);

@@ -7,7 +7,7 @@ public class ZombieTests
     public void ANearZombieTurnsRealAttacksAndStrikesThePlayer()
     {
         Play.Start("1");
-        Play.SpawnAt(2);
+        Play.Spawn(1, 2);
         Play.Frames(1);
         ZombieController zombie = Play.Zombie(0);
         Assert.InRange(zombie.animator.GetInteger("Walk"), 0, 2);
@@ -36,7 +36,7 @@ public class ZombieTests
 
         zombie.Death();
         Play.Frames(100);
-        Assert.Empty(Play.Find<ZombieCreator>("Spawners").aliveZombies);
+        Assert.DoesNotContain(zombie.transform, Play.Find<ZombieCreator>("Spawners").aliveZombies);
         Assert.False(zombie == null);
         Play.Frames(200);
         Assert.True(zombie == null);
@@ -46,13 +46,11 @@ public class ZombieTests
     public void APassChecksTheZombieAfterADeadOne()
     {
         Play.Start("1");
-        Play.SpawnAt(1);
-        Play.Until(() => Play.Find<ZombieCreator>("Spawners").amountOfZombies == 2);
+        ZombieController first = Play.Spawn(-3, 6);
+        ZombieMat second = Play.Spawn(-3, 6).GetComponent<ZombieMat>();
         Play.Frames(15);
-        ZombieMat second = Play.Zombie(1).GetComponent<ZombieMat>();
-        Material low = new Material { name = "Low" };
-        second.colorHolders[0].material = low;
-        Play.Zombie(0).Death();
+        second.colorHolders[0].material = new Material { name = "Low" };
+        first.Death();
         Play.Frames(13);
         Assert.Equal("Real", second.colorHolders[0].material.name);
     }
