@@ -106,14 +106,13 @@ namespace UnityEngine
         public static int GetInt(string key) => prefs.GetValueOrDefault(key) is int i ? i : 0;
         public static string GetString(string key) => prefs.GetValueOrDefault(key) as string ?? "";
 
-        public static void SetInt(string key, int value)
-        {
-            prefs[key] = value;
-            Save();
-        }
+        public static void SetInt(string key, int value) => Set(key, value);
+        public static void SetString(string key, string value) => Set(key, value);
 
-        public static void SetString(string key, string value)
+        // The scripts set some keys every frame; the file is rewritten only when a value changes.
+        static void Set(string key, object value)
         {
+            if (prefs.TryGetValue(key, out object old) && Equals(old, value)) return;
             prefs[key] = value;
             Save();
         }
