@@ -19,8 +19,9 @@ public static class Program
     static Dictionary<GameObject, bool> shown = new Dictionary<GameObject, bool>();
     static readonly Dictionary<(GameObject, string), string> lines = new Dictionary<(GameObject, string), string>();
 
-    public static void Main()
+    public static void Main(string[] args)
     {
+        Debug.isDebugBuild = args.Contains("--development");
         Scenes.Register();
         SceneManager.LoadScene("Menu");
         PlayerLoop.Frame();

@@ -164,12 +164,12 @@ if (!PlayerPrefs.HasKey("FirstTime"))
 
     void Update()
     {
-            if(Input.GetKey(KeyCode.E))
+            if(Debug.isDebugBuild && Input.GetKey(KeyCode.E))
             {
                 moneyCount += 100;
                 Encrypt.SetInt("Money", moneyCount);
             }
-            if(Input.GetKey(KeyCode.D))
+            if(Debug.isDebugBuild && Input.GetKey(KeyCode.D))
             {
                 Encrypt.DeleteAll();                
             }

@@ -203,6 +203,7 @@ public class ZombieCreator : MonoBehaviour
                     {
                         AudioListener.pause = true;
                     }
+                    break;
                 }
             }
         }

@@ -464,7 +464,7 @@ Encrypt.SetInt("PreviousDate",todaysDate);//Записываем сегодня�
 
 if(Encrypt.HasKey("levelOfVisiting")){levelOfVisiting=Encrypt.GetInt("levelOfVisiting");}else{levelOfVisiting=0;}//Если входим в первый раз, то отчета это переменной нет, и задается ноль
 
-if(todaysDate-previousDate==1){levelOfVisiting++;}else{levelOfVisiting=0;}//Если последний заход в игру был вчера - то увеличим количество заходов в цепочке на 1, если нет обнуляем
+if(System.DateTime.Now.AddDays(-1).DayOfYear==previousDate){levelOfVisiting++;}else{levelOfVisiting=0;}//Если последний заход в игру был вчера - то увеличим количество заходов в цепочке на 1, если нет обнуляем
 if(levelOfVisiting>5){levelOfVisiting=1;}//Максимальное количество заходов
 
 Encrypt.SetInt("levelOfVisiting",levelOfVisiting);//Запоминаем количество заходов
@@ -490,7 +490,7 @@ public void Collect()//Вызывается кнопкой "Забрать"
 {
 if(Application.internetReachability!=NetworkReachability.NotReachable)
 {
-if(levelOfVisiting==2||levelOfVisiting==4||levelOfVisiting==4||levelOfVisiting==5)
+if(levelOfVisiting==2||levelOfVisiting==3||levelOfVisiting==4||levelOfVisiting==5)
 {
 if(Encrypt.HasKey("Rated")==false)
 {

@@ -81,6 +81,8 @@ namespace UnityEngine
 
     public static class Debug
     {
+        // The build's Development Build setting, which the host sets; a player's build is not one.
+        public static bool isDebugBuild;
         public static void Log(object message) => Console.WriteLine(message);
         public static void LogError(object message) => Console.WriteLine(message);
     }

@@ -262,6 +262,7 @@ namespace UnityEngine
             Time.time = Time.deltaTime = 0;
             Time.timeScale = 1;
             AudioListener.pause = false;
+            Debug.isDebugBuild = false;
             Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
             SceneManagement.SceneManager.active = default;
         }

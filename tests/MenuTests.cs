@@ -20,6 +20,10 @@ public class MenuTests
 
         Input.heldKeys.Add(KeyCode.E);
         Play.Frames(1);
+        Assert.Equal(100, Play.Money);
+        Debug.isDebugBuild = true;
+        Input.heldKeys.Add(KeyCode.E);
+        Play.Frames(1);
         Assert.Equal(200, Play.Money);
         Encrypt.SetInt("Level3", 1);
         PlayerPrefs.SetInt("Music", 0);
@@ -152,8 +156,8 @@ public class MenuTests
 
     static void Visit(int daysAgo, int streak)
     {
-        Encrypt.SetInt("lastAccess", DateTime.Now.DayOfYear - 1);
-        Encrypt.SetInt("PreviousDate", DateTime.Now.DayOfYear - daysAgo);
+        Encrypt.SetInt("lastAccess", DateTime.Now.AddDays(-1).DayOfYear);
+        Encrypt.SetInt("PreviousDate", DateTime.Now.AddDays(-daysAgo).DayOfYear);
         Encrypt.SetInt("levelOfVisiting", streak);
         SceneManager.LoadScene("Menu");
         Play.Frames(1);

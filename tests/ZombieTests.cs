@@ -4,11 +4,13 @@ using Xunit;
 public class ZombieTests
 {
     [Fact]
-    public void ANearZombieTurnsRealAttacksAndStrikesThePlayer()
+    public void NearZombiesEndTheFastStartTurnRealAttackAndStrikeThePlayer()
     {
         Play.Start("1");
         Play.Spawn(1, 2);
+        Play.Spawn(2, 2);
         Play.Frames(1);
+        Assert.False(Play.Shown("LoadScreen"));
         ZombieController zombie = Play.Zombie(0);
         Assert.InRange(zombie.animator.GetInteger("Walk"), 0, 2);
         Assert.Equal("Real", zombie.GetComponent<ZombieMat>().colorHolders[0].material.name);
