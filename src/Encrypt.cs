@@ -28,44 +28,33 @@ public static class Encrypt
 
 	public static void SetInt(string name, int value)
 	{
-		string k = value.ToString();
-		k = AES.Encrypt(k, Password);
-		PlayerPrefs.SetString(name, k);
+		PlayerPrefs.SetString(name, AES.Encrypt(value.ToString(), Password));
 	}
 
 	public static int GetInt(string name)
 	{
-		string k = PlayerPrefs.GetString(name);
-		k = AES.Decrypt(k, Password);
 		// int.Parse throws if the decrypted text is not a whole number.
-		return int.Parse(k);
+		return int.Parse(AES.Decrypt(PlayerPrefs.GetString(name), Password));
 	}
 
 	public static void SetString(string name, string value)
 	{
-		string k = value;
-		k = AES.Encrypt(k, Password);
-		PlayerPrefs.SetString(name, k);
+		PlayerPrefs.SetString(name, AES.Encrypt(value, Password));
 	}
 
 	public static string GetString(string name)
 	{
-		string k = PlayerPrefs.GetString(name);
-		return AES.Decrypt(k, Password);
+		return AES.Decrypt(PlayerPrefs.GetString(name), Password);
 	}
 
 	public static void SetFloat(string name, float value)
 	{
 		// Written and parsed with the current culture's decimal format, so both must match.
-		string k = value.ToString();
-		k = AES.Encrypt(k, Password);
-		PlayerPrefs.SetString(name, k);
+		PlayerPrefs.SetString(name, AES.Encrypt(value.ToString(), Password));
 	}
 
 	public static float GetFloat(string name)
 	{
-		string k = PlayerPrefs.GetString(name);
-		k = AES.Decrypt(k, Password);
-		return float.Parse(k);
+		return float.Parse(AES.Decrypt(PlayerPrefs.GetString(name), Password));
 	}
 }

@@ -134,10 +134,9 @@ public class IapGame : MonoBehaviour
             }
 
             int currentNumber = GameObject.Find("Player").GetComponent<FPS>().weaponNumber;
-            int[] standardAmount2 = standardAmount;
             // Adds half the standard amount times the multiplier: with 30 standard, packs give 15,
             // 30 or 60, matching the x-labels when the amount is even.
-            GameObject.Find("Player").GetComponent<FPS>().AllBullets[currentNumber] += (int)((standardAmount2[currentNumber] / 2) * bulletsMultiplyer);
+            GameObject.Find("Player").GetComponent<FPS>().AllBullets[currentNumber] += (int)((standardAmount[currentNumber] / 2) * bulletsMultiplyer);
 
             GameObject.Find("Player").GetComponent<FPS>().AllAmmo.text = GameObject.Find("Player").GetComponent<FPS>().AllBullets[currentNumber].ToString();
             

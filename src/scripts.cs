@@ -34,11 +34,9 @@ Flame.gameObject.GetComponent<FlamethrowerScript>().volumeWay=-1;
 
 public void Rocket()
 {
-GameObject a = Instantiate(RocketObj, new Vector3(0.0f, 0.0f, 0.0f), Quaternion.identity) as GameObject;
+GameObject a = Instantiate(RocketObj, new Vector3(0.0f, 0.0f, 0.0f), Quaternion.identity);
 a.transform.parent = transform;
-Vector3 myVector = a.transform.localPosition;
-myVector = new Vector3(0.2f,0.0f,0.0f);
-a.transform.localPosition = myVector;
+a.transform.localPosition = new Vector3(0.2f,0.0f,0.0f);
 a.transform.localRotation = Quaternion.Euler(0,0,0);
 a.transform.parent = null;
 a.GetComponent<Bazooka>().enabled = true;
