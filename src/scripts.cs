@@ -506,9 +506,9 @@ gameObject.SetActive(false);
 }
 if(levelOfVisiting==5)
 {
-int Code = Encrypt.GetInt("Ticket");
-Code++;
-Encrypt.SetInt("Ticket",Code);
+int Tickets = Encrypt.GetInt("Ticket");
+Tickets++;
+Encrypt.SetInt("Ticket",Tickets);
 gameObject.SetActive(false);
 }
 }
