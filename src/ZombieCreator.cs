@@ -13,7 +13,7 @@ public class ZombieCreator : MonoBehaviour
     private Transform Player;
     private Vector3 PlayerPos;
     private Quaternion PlayerRot;
-    private Vector3 PlayerScale = new Vector3(1, 1, 1);
+    private Vector3 PlayerScale = Vector3.one;
     public GameObject[] zombies;
     public int totalZombies;
     public float distanceClose;

@@ -37,7 +37,7 @@ public void Rocket()
 GameObject a = Instantiate(RocketObj, new Vector3(0.0f, 0.0f, 0.0f), Quaternion.identity);
 a.transform.parent = transform;
 a.transform.localPosition = new Vector3(0.2f,0.0f,0.0f);
-a.transform.localRotation = Quaternion.Euler(0,0,0);
+a.transform.localRotation = Quaternion.identity;
 a.transform.parent = null;
 a.GetComponent<Bazooka>().enabled = true;
 a.GetComponent<Rigidbody>().isKinematic = false;
