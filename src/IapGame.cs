@@ -1,13 +1,9 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-#region System
 using UnityEngine.AI;
-#endregion
-#region Unity/Mobile/Ads
 using UnityEngine.Purchasing;
 using UnityEngine.Advertisements;
-#endregion
 
 public class IapGame : MonoBehaviour
 {
